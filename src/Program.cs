@@ -1,0 +1,15 @@
+using System;
+using System.Windows.Forms;
+
+namespace CCDASpaceRing {
+    static class Program {
+        public static SpaceRing mainFrom;
+        [STAThread]
+        static void Main() {
+            Application.EnableVisualStyles();
+            // Must run before any window is created, or it throws.
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new MyBoxForm());
+        }
+    }
+}
