@@ -66,7 +66,7 @@ namespace CCDASpaceRing {
             }
         }
         public List<string> lines = new List<string>();
-        string filename = @"save\maps.txt";
+        string filename = @"save/maps.txt";
         public Map() {
             // If the file is missing, a message is shown and lines stays empty.
             if (!File.Exists(filename)) {

@@ -358,14 +358,14 @@ namespace CCDASpaceRing
             public Dictionary<string, int> offerings = new Dictionary<string, int>();
             public int[] corpses = new int[Storage.corpse_name.Length];
             public int[] bio = new int[Storage.bio_id.Length];
-            private string filename = "save\\space.ring";
+            private string filename = "save/space.ring";
             public string items_string="";
             public string version = "1";
             public Ring()
             {
                 if (System.IO.File.Exists(filename))
                 {
-                    string[] ss = System.IO.File.ReadAllLines("save\\space.ring", Helper.GBK);
+                    string[] ss = System.IO.File.ReadAllLines("save/space.ring", Helper.GBK);
                     string[] cell = ss[0].Split(Helper.空格, StringSplitOptions.RemoveEmptyEntries);
                     version = cell[0];
                     level = int.Parse(cell[1]);
@@ -496,7 +496,7 @@ namespace CCDASpaceRing
                 saveString = saveString + ",{\"type\" : \"ARMOR\",\"id\" : \"SpaceRing\",\"name\" : \"空间戒指\",\"volume\" : 0,\"weight\" : " + me_weight + ",\"storage\" : " + me_storage + ",\"material_thickness\" : 0,\"description\" : \"这是什么，空间戒指？哈哈俺果然是穿越来当主\\n角的，如果里面还有一个老爷爷就更好了。\\n这是一个黑灰色不起眼的戒指\",\"to_hit\" : 0,\"color\" : \"light_green\",\"encumberance\" : 0,\"price\" : 999999,\"material\" : [\"SILVER\", \"NULL\"],\"coverage\" : 0,\"rarity\" : 12,\"symbol\" : \"[\",\"bashing\" : 0,\"cutting\" : 0,\"warmth\" : 0,\"enviromental_protection\" : 0,\"phase\" : \"solid\"}";
                 int i = 0;
                 int cell = 0;
-                string[] ss = System.IO.File.ReadAllLines("data\\raw\\items\\mods.json", Helper.GBK);
+                string[] ss = System.IO.File.ReadAllLines("data/raw/items/mods.json", Helper.GBK);
                 for (i = 0; i < ss.Length; i++)
                 {
                     if (ss[i].IndexOf("SpaceRing") > -1)
@@ -522,7 +522,7 @@ namespace CCDASpaceRing
                     cell = i;
                 }
                 ss[cell] = saveString;
-                System.IO.File.WriteAllLines("data\\raw\\items\\mods.json", ss, Helper.GBK);
+                System.IO.File.WriteAllLines("data/raw/items/mods.json", ss, Helper.GBK);
             }
         }
 
@@ -581,7 +581,7 @@ namespace CCDASpaceRing
 
 		void SpaceRing_Load(object sender, EventArgs e)
         {
-            foreach (string file in System.IO.Directory.GetFiles("data\\raw\\items", "*.json"))
+            foreach (string file in System.IO.Directory.GetFiles("data/raw/items", "*.json"))
             {
                 string s = System.IO.File.ReadAllText(file, Helper.GBK).Replace(" ", "");
                 string[] ss = s.Split(new string[] { "}," }, StringSplitOptions.RemoveEmptyEntries);
@@ -616,7 +616,7 @@ namespace CCDASpaceRing
         {
             foreach (string file in System.IO.Directory.GetFiles("save", "*.sav"))
             {
-                string name = file.Replace("save\\", "").Replace(".sav", "");
+                string name = System.IO.Path.GetFileName(file).Replace(".sav", "");
                 comboBoxUser.Items.Add(name);
             }
             if( comboBoxUser.Items.Count == 0 ){
@@ -630,7 +630,7 @@ namespace CCDASpaceRing
         }
         public string filename_save
         {
-            get { return "save\\" + currentUser + ".sav"; }
+            get { return "save/" + currentUser + ".sav"; }
         }
         private void LoadSave()
         {

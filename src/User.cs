@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace CCDASpaceRing {
     class User {
         public string name;
-        string filename => "save\\" + name + ".sav";
+        string filename => "save/" + name + ".sav";
         public int 力量;
         public int 敏捷;
         public int 智力;
@@ -73,7 +73,7 @@ namespace CCDASpaceRing {
                 List<string> names = new List<string>();
                 foreach (string dir in dirs) {
                     // Strips the folder and extension. Every ".sav" in a name is removed.
-                    names.Add(dir.Replace("save\\", "").Replace(".sav", ""));
+                    names.Add(Path.GetFileName(dir).Replace(".sav", ""));
                 }
                 // With no saves, a message is shown and an empty array is returned.
                 if(names.Count == 0) {
