@@ -774,6 +774,7 @@ namespace CCDASpaceRing
                 else
                 {
                     ringStorage.Add(s.liquid.key, s.liquid);
+                    listbox_ring.Items.Add(s.liquid);
                 }
                 s.liquid = null;
             }
