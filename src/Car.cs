@@ -66,8 +66,11 @@ namespace CCDASpaceRing {
         }
 
         public bool MoveTo(int x, int y, int z, int x2, int y2) {
-            // Removal must come first, because the insert point is looked up afterwards in the
-            // shortened list.
+            // False, and the map left alone, when it has no submap x y z. Removal must come first,
+            // because the insert point is looked up afterwards in the shortened list.
+            if (Map.map.GetLineIndex(x, y, z) < 0) {
+                return false;
+            }
             RemoveFromMap();
             this.x2 = x2;
             this.y2 = y2;

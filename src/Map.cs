@@ -95,8 +95,12 @@ namespace CCDASpaceRing {
             return -1;
         }
 
-        public void addItem(int x, int y, int z, int x2, int y2, String[] line) {
+        public bool addItem(int x, int y, int z, int x2, int y2, String[] line) {
+            if (GetLineIndex(x, y, z) < 0) {
+                return false;
+            }
             this[x, y, z].Add(line);
+            return true;
         }
 
         public void Save() {

@@ -79,17 +79,16 @@ namespace CCDASpaceRing {
         }
 
         private void buttonCar_Click(object sender, EventArgs e) {
-            MessageBox.Show(MoveCar(textBoxCar.Text, comboBoxUser.Text) ? "车辆已召唤" : "没找到车辆");
+            MessageBox.Show(MoveCar(textBoxCar.Text, comboBoxUser.Text) ? "车辆已召唤" : "没找到车辆或玩家所在的地图");
         }
 
         // Brings the named vehicle to the player's submap and keeps the old map; false when the
-        // map holds no such vehicle.
+        // map holds no such vehicle or not the submap the player stands in.
         public bool MoveCar(string name, string player) {
             Car car = Car.GetCar(name);
-            if (car == null) {
+            if (car == null || !car.MoveTo(User.LoadUser(player))) {
                 return false;
             }
-            car.MoveTo(User.LoadUser(player));
             Map.map.BakMove("save/maps" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt");
             Map.map.Save();
             return true;

@@ -12,6 +12,12 @@ namespace CCDASpaceRing.Tests {
                 string[] before = game.Lines("save/maps.txt");
                 var form = new MyBoxForm();
                 form.Show();
+                // zhangsan moved to a submap that maps.txt doesn't hold: the map stays as it was.
+                string zhangsan = Path.Combine(game.Path, "save/zhangsan.sav");
+                File.WriteAllText(zhangsan, File.ReadAllText(zhangsan, Helper.GBK).Replace("zhangsan 0 5 5 0", "zhangsan 0 9 9 0"), Helper.GBK);
+                Assert.False(form.MoveCar("小货车", "zhangsan"));
+                Assert.Equal(before, game.Lines("save/maps.txt"));
+
                 Assert.True(form.MoveCar("小货车", "lisi"));
 
                 List<string> map = game.Lines("save/maps.txt").ToList();
