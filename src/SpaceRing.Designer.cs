@@ -1161,6 +1161,8 @@ namespace CCDASpaceRing
                 s.goods = goods;
                 s.count = count;
                 s.sort = sort;
+                s.FIT = FIT;
+                s.ascii = ascii;
                 return s;
             }
             

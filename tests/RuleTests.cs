@@ -36,6 +36,8 @@ namespace CCDASpaceRing.Tests {
                 Assert.Equal("锤子(微损坏,强化2,烧焦3,合体)", hammer.ToString());
                 Assert.Equal(new object[] { 1, false, 98, -1 }, new object[] { hammer.count, hammer.isCount, hammer.ascii, hammer.sort });
                 Assert.Equal("hammer_1_2_3_0_1_-1", hammer.key);
+                // A copy, as taken out of the ring, keeps FIT and the invlet.
+                Assert.Equal("I  98 hammer -1 1 2 FIT 3 0 null -1 0 NULL 0 -1 -1 -1 ''", hammer.copy(1).toLine());
 
                 Storage corpse = new Storage("corpse 2 0 0 0 0 0 3", true);
                 Assert.Equal("鹿的尸体(2)", corpse.ToString());
