@@ -1059,7 +1059,7 @@ namespace CCDASpaceRing
                 {
                     if( liquid != null )
                     {
-                        return id + "_" + damage + "_" + strong + "_" + fire + "_" + size + "_" + FIT + "_" + sort + "_" + liquid.id + "_" + liquid.count;
+                        return id + "_" + damage + "_" + strong + "_" + fire + "_" + size + "_" + FIT + "_" + sort + "_" + liquid.id + "_" + liquid.count / count;
                     }
                     return id + "_" + damage + "_" + strong + "_" + fire + "_" + size + "_" + FIT + "_" + sort;
                 }
@@ -1126,7 +1126,7 @@ namespace CCDASpaceRing
                     List<string> list = new List<string>();
                     if (liquid != null)
                     {
-                        re +=  "\r\n" + liquid.toLine(true);
+                        re +=  "\r\n" + liquid.copy(liquid.count / count).toLine(true);
                     }
                     for (int i = 0; i < count; i++)
                     {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 using Goods = CCDASpaceRing.SpaceRing.Goods;
 using Storage = CCDASpaceRing.SpaceRing.Storage;
@@ -59,6 +60,14 @@ namespace CCDASpaceRing.Tests {
                 Storage bottle = new Storage("I  100 bottle -1 0 0 0 0 null -1 0 NULL 0 -1 -1 -1 ''");
                 bottle.AddLiquid("C  100 water_clean 2 0 0 0 0 null -1 0 NULL 0 -1 -1 -1 ''");
                 Assert.Equal("I  100 bottle -1 0 0 0 0 null -1 0 NULL 0 -1 -1 -1 ''\r\nC  100 water_clean 2 0 0 0 0 null -1 999999 NULL 0 -1 -1 -1 ''", bottle.toLine());
+                // A second bottle of the same water stacks under the same key; each keeps its own 2.
+                string key = bottle.key;
+                Storage other = new Storage("I  100 bottle -1 0 0 0 0 null -1 0 NULL 0 -1 -1 -1 ''");
+                other.AddLiquid("C  100 water_clean 2 0 0 0 0 null -1 0 NULL 0 -1 -1 -1 ''");
+                bottle.Add(other);
+                Assert.Equal(key, bottle.key);
+                Assert.Equal(4, bottle.liquid.count);
+                Assert.Equal(2, bottle.toLine().Split('\n').Count(text => text.StartsWith("C  100 water_clean 2 ")));
                 Storage ammo = new Storage("I  97 9mm 120 0 0 FIT 0 0 null -1 0 NULL 0 -1 -1 -1 ''");
                 Assert.Equal("I  97 9mm 120 0 0 FIT 0 0 null -1 0 NULL 0 -1 -1 -1 ''", ammo.toLine());
             }
