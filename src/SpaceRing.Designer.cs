@@ -731,6 +731,12 @@ namespace CCDASpaceRing
                     }
                 }
             }
+            if (start == 0)
+            {//背包为空时，放在穿戴物品之前
+                start = end = list.FindIndex(l => l.StartsWith("W"));
+                found = list.Exists(l => l.StartsWith("W") && l.IndexOf("SpaceRing") > -1);
+            }
+            if (start < 0) start = end = list.Count;
             if(end==0) end = list.Count;
             list.RemoveRange(start, end - start);
             if (!found)

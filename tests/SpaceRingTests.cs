@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using static CCDASpaceRing.Tests.GameFolder;
@@ -62,6 +63,25 @@ namespace CCDASpaceRing.Tests {
                 Assert.Equal(4, mods.Length);
                 Assert.StartsWith(",{\"type\" : \"ARMOR\",\"id\" : \"SpaceRing\"", mods[2]);
                 Assert.Equal("]", mods[3]);
+            }
+        }
+
+        [Fact]
+        public void SavingAnEmptiedBackpackKeepsTheRestOfTheSave() {
+            using (var game = new GameFolder()) {
+                var form = game.ShowRing();
+                Find<ComboBox>(form, "comboBoxUser").SelectedItem = "zhangsan";
+                string[] before = game.Lines("save/zhangsan.sav");
+                ToRing(form, "格洛克19");
+                Click(form, "buttonSave");
+                Select(form, "listbox_ring", "格洛克19");
+                Click(form, "buttonToMe");
+                Click(form, "buttonSave");
+
+                string[] sav = game.Lines("save/zhangsan.sav");
+                Assert.Equal(before.Take(6), sav.Take(6));
+                Assert.Equal(new[] { "I  97 glock_19 -1 0 0 0 0 null -1 0 NULL 0 -1 -1 -1 ''", "", "W 33 SpaceRing -1 0 0 0 0 null -1 0 NULL 0 -1 -1 -1 ''" }, sav.Skip(7).Take(3));
+                Assert.Equal(before.Skip(7), sav.Skip(10));
             }
         }
 
