@@ -344,7 +344,7 @@ namespace CCDASpaceRing
         private string currentUser = "";
         private System.Windows.Forms.ComboBox comboBoxFilter;
         private System.Windows.Forms.Button button1;
-        public static Ring ring;
+        public static Ring ring = new Ring();
         public static string version = "1";
         private DateTime filetime;
 		
@@ -429,7 +429,7 @@ namespace CCDASpaceRing
                     }
                     if (me_storage < 255)
                     {
-                        me_storage+=count;
+                        me_storage = Math.Min(me_storage + count, 255);
                     }
                 }
                 if(!offerings.ContainsKey(id)){
@@ -881,7 +881,6 @@ namespace CCDASpaceRing
         private void SpaceRing_ResizeEnd(object sender, EventArgs e)
         {
             listbox_ring.Height = listbox_me.Height-23;
-            Text = listbox_ring.Height.ToString();
         }
 
        
