@@ -74,8 +74,8 @@ namespace CCDASpaceRing {
         }
 
         private void buttonRing_Click(object sender, EventArgs e) {
-            Program.mainFrom = new SpaceRing();
-            Program.mainFrom.Show();
+            Program.mainForm = new SpaceRing();
+            Program.mainForm.Show();
         }
 
         private void buttonCar_Click(object sender, EventArgs e) {

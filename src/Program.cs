@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace CCDASpaceRing {
     static class Program {
-        public static SpaceRing mainFrom;
+        public static SpaceRing mainForm;
         [STAThread]
         static void Main() {
             Application.EnableVisualStyles();

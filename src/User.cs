@@ -15,11 +15,11 @@ namespace CCDASpaceRing {
         public int 能量;
         public int[] HP = new int[6];
         public int[] current_HP = new int[6];
-        public int currnet_力量;
-        public int currnet_敏捷;
-        public int currnet_智力;
-        public int currnet_感知;
-        public int currnet_能量;
+        public int current_力量;
+        public int current_敏捷;
+        public int current_智力;
+        public int current_感知;
+        public int current_能量;
         public int x;
         public int y;
         public int z;

@@ -39,8 +39,8 @@ namespace CCDASpaceRing.Tests {
                 var form = new MyBoxForm();
                 form.Show();
                 Click(form, "buttonRing");
-                Assert.True(Program.mainFrom.Visible);
-                Assert.NotEmpty(Texts(Program.mainFrom, "listbox_me"));
+                Assert.True(Program.mainForm.Visible);
+                Assert.NotEmpty(Texts(Program.mainForm, "listbox_me"));
             }
         }
 
