@@ -34,11 +34,11 @@ namespace CCDASpaceRing {
             // end starts three lines past the name; start steps back so the line before the name
             // is included.
             car.end = car.start-- + 3;
-            int index = 0;
+            int firstByte = 0;
             // Stops after the first line whose leading ASCII byte is 0x2d or at least 0x3a; end is
             // then one past it.
-            while ((index != 0x2d) && (index < 0x3a && car.end < maxIndex)) {
-                index = Encoding.ASCII.GetBytes(lines[car.end++].Substring(0, 1))[0];
+            while ((firstByte != 0x2d) && (firstByte < 0x3a && car.end < maxIndex)) {
+                firstByte = Encoding.ASCII.GetBytes(lines[car.end++].Substring(0, 1))[0];
             }
             // Drops the stopping line. Name at 10, stopper at 15: start 9, end 14.
             car.end -= 2;

@@ -399,12 +399,12 @@ namespace CCDASpaceRing
                 if( count == -1 ) count = 1;
                 if (id == "corpse")
                 {
-                    string ax = Helper.CutString(line, "NULL 0 ", " ");
-                    if (ax.Length == 0)
+                    string corpses_sort = Helper.CutString(line, "NULL 0 ", " ");
+                    if (corpses_sort.Length == 0)
                     {
-                        ax = Helper.CutString(line, "NULL 1 ", " ");
+                        corpses_sort = Helper.CutString(line, "NULL 1 ", " ");
                     }
-                    add_offerings(id, count, int.Parse(ax));
+                    add_offerings(id, count, int.Parse(corpses_sort));
                 }
                 else
                 {
@@ -1185,7 +1185,7 @@ namespace CCDASpaceRing
             public int charges;
             public int price;
             public int price_ring;
-            public bool isPhase;
+            public bool isLiquid;
             public Goods()
             {
 
@@ -1251,7 +1251,7 @@ namespace CCDASpaceRing
                 if( count==1 && charges > 1 )
                     count = charges;
                 phase = Helper.CutString(s, "\"phase\":\"", "\"");
-                if( phase == "liquid" ) isPhase = true;
+                if( phase == "liquid" ) isLiquid = true;
             }
 
             public override string ToString()
@@ -1274,7 +1274,7 @@ namespace CCDASpaceRing
                 this.weight = weight;
                 this.count = 1;
                 this.phase = "container";
-                this.isPhase = false;
+                this.isLiquid = false;
                 this.type = "container";
             }
         }

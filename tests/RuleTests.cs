@@ -23,10 +23,10 @@ namespace CCDASpaceRing.Tests {
         public void GoodsReadsItsFields() {
             Goods ammo = new Goods(Ammo);
             Assert.Equal(new object[] { "9mm", "9毫米子弹", "AMMO", 1, 1, 50, 1000, 7, false },
-                new object[] { ammo.id, ammo.name, ammo.type, ammo.weight, ammo.volume, ammo.count, ammo.price, ammo.price_ring, ammo.isPhase });
+                new object[] { ammo.id, ammo.name, ammo.type, ammo.weight, ammo.volume, ammo.count, ammo.price, ammo.price_ring, ammo.isLiquid });
             // No volume or count; max_charges before charges gives the count; a price of six digits counts as none.
             Goods torch = new Goods(Torch);
-            Assert.Equal(new object[] { 0, 25, 0, 1, true }, new object[] { torch.volume, torch.count, torch.price, torch.price_ring, torch.isPhase });
+            Assert.Equal(new object[] { 0, 25, 0, 1, true }, new object[] { torch.volume, torch.count, torch.price, torch.price_ring, torch.isLiquid });
         }
 
         [Fact]
