@@ -365,7 +365,7 @@ namespace CCDASpaceRing
             {
                 if (System.IO.File.Exists(filename))
                 {
-                    string[] ss = System.IO.File.ReadAllLines("save/space.ring", Helper.GBK);
+                    string[] ss = System.IO.File.ReadAllLines(filename, Helper.GBK);
                     string[] cell = ss[0].Split(Helper.空格, StringSplitOptions.RemoveEmptyEntries);
                     version = cell[0];
                     level = int.Parse(cell[1]);
@@ -451,7 +451,7 @@ namespace CCDASpaceRing
                     }
                     else
                     {
-                        volume += ((count-1) / Goods.goods[id].count +1) * goods.price_ring;
+                        volume += ((count-1) / goods.count +1) * goods.price_ring;
                     }
                 }
             }
@@ -492,8 +492,7 @@ namespace CCDASpaceRing
             }
             private void ToItemJsonSave()
             {
-                string saveString = "";
-                saveString = saveString + ",{\"type\" : \"ARMOR\",\"id\" : \"SpaceRing\",\"name\" : \"空间戒指\",\"volume\" : 0,\"weight\" : " + me_weight + ",\"storage\" : " + me_storage + ",\"material_thickness\" : 0,\"description\" : \"这是什么，空间戒指？哈哈俺果然是穿越来当主\\n角的，如果里面还有一个老爷爷就更好了。\\n这是一个黑灰色不起眼的戒指\",\"to_hit\" : 0,\"color\" : \"light_green\",\"encumberance\" : 0,\"price\" : 999999,\"material\" : [\"SILVER\", \"NULL\"],\"coverage\" : 0,\"rarity\" : 12,\"symbol\" : \"[\",\"bashing\" : 0,\"cutting\" : 0,\"warmth\" : 0,\"enviromental_protection\" : 0,\"phase\" : \"solid\"}";
+                string saveString = ",{\"type\" : \"ARMOR\",\"id\" : \"SpaceRing\",\"name\" : \"空间戒指\",\"volume\" : 0,\"weight\" : " + me_weight + ",\"storage\" : " + me_storage + ",\"material_thickness\" : 0,\"description\" : \"这是什么，空间戒指？哈哈俺果然是穿越来当主\\n角的，如果里面还有一个老爷爷就更好了。\\n这是一个黑灰色不起眼的戒指\",\"to_hit\" : 0,\"color\" : \"light_green\",\"encumberance\" : 0,\"price\" : 999999,\"material\" : [\"SILVER\", \"NULL\"],\"coverage\" : 0,\"rarity\" : 12,\"symbol\" : \"[\",\"bashing\" : 0,\"cutting\" : 0,\"warmth\" : 0,\"enviromental_protection\" : 0,\"phase\" : \"solid\"}";
                 int i = 0;
                 int cell = 0;
                 string[] ss = System.IO.File.ReadAllLines("data/raw/items/mods.json", Helper.GBK);
@@ -563,7 +562,7 @@ namespace CCDASpaceRing
                 }
                 else if (s.goods.phase == "container")
                 {
-                    me_container += ((Container)(s.goods)).contain * s.count;
+                    me_container += ((Container)s.goods).contain * s.count;
                 }
             }
             labelMeWeight.Text = "背包内物品：\n　重量：" + weight +"\n　体积："+volume +"\n　液体："+me_liquid +"\n　容积："+me_container;
@@ -1041,14 +1040,13 @@ namespace CCDASpaceRing
                 if (Goods.goods.ContainsKey(id))
                 {
                     goods = Goods.goods[id];
-                    name = Goods.goods[id].name;
+                    name = goods.name;
                 }
                 else
                 {
                     name = id;
                 }
                 if (ascii == 0) ascii = 65;
-                if (id == "meat") id = "meat";
                 if (!isCount)
                 {
                     if (goods != null && goods.count > 1) isCount = true;
@@ -1101,7 +1099,7 @@ namespace CCDASpaceRing
                 {
                     re = corpse_name[sort]+"的尸体";
                 }
-                if(size != "0") re += size.ToString();
+                if(size != "0") re += size;
                 if( count >1) re = re + "(" + count + ")";
                 List<string> list = new List<string>();
                 if (damage > 0) list.Add(damage_name[damage]);
@@ -1233,7 +1231,7 @@ namespace CCDASpaceRing
                 else
                 {
                     price = int.Parse(temp);
-                    price_ring = (int)(Math.Pow(price,0.3));
+                    price_ring = (int)Math.Pow(price,0.3);
                 }
                 if (charges == 0)
                 {
